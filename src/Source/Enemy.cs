@@ -103,6 +103,7 @@ public abstract class Enemy : MonoBehaviour
         {
             blockPos.Add(exits[i].transform.position);
         }
+        blockPos.Add(GameObject.FindGameObjectWithTag("Entrance").transform.position);
         //get enemy location as wall
         for (int i = 0; i < otherEnemies.Length; i++)
         {

@@ -90,7 +90,7 @@ public class Player : MonoBehaviour
 
         dir = 3;
 
-		if (!activateArmour("StartRoom")) {
+		if (activateArmour("StartRoom")) {
 			hp += hp >= 3 ? 0 : 1;
 		}
     }
