@@ -62,6 +62,14 @@ static class Play
         return GameObject.FindGameObjectWithTag(tag).transform.position;
     }
 
+    //steps onto a cell on the board's edge from the cell inside it
+    public static string StepOnto(Vector3 edge)
+    {
+        string key = edge.x == 0 ? "a" : edge.x == 14 ? "d" : edge.y == 0 ? "s" : "w";
+        player.transform.position = edge - moves[key];
+        return Scene.Do(key);
+    }
+
     //the room's first enemy, the others killed
     public static Enemy OneEnemy()
     {

@@ -172,12 +172,9 @@ public class TurnTests
     public void SteppingOntoTheExitWithTheLastEnergyWhileAnEnemyLivesGivesTheTurnBack()
     {
         Start();
-        Vector3 exit = Position("Exit");
-        Vector3 inward = exit.x == 0 ? new Vector3(1, 0) : exit.x == 14 ? new Vector3(-1, 0) : exit.y == 0 ? new Vector3(0, 1) : new Vector3(0, -1);
-        player.transform.position = exit + inward;
         gm.playerEnergyPoints = 1;
         Assert.NotEmpty(gm.boardScript.enemies);
-        Scene.Do(inward.x == 1 ? "a" : inward.x == -1 ? "d" : inward.y == 1 ? "s" : "w");
+        StepOnto(Position("Exit"));
         Assert.Equal((true, false, 2, 3), (gm.playersTurn, gm.enemiesMoving, gm.currentRoom, gm.playerEnergyPoints));
     }
 }
