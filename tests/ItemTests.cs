@@ -95,6 +95,26 @@ public class ItemTests
     }
 
     [Fact]
+    public void WithAnEmptyArmourSlotMovesCostEnergyAndTheGapLeftInTheInventorySwapsNothing()
+    {
+        Scene.Load(1, false);
+        gm.startArmour.RemoveAt(3);
+        gm.startInvent.Add(gm.allArmour[5]);
+        Scene.Do("Start");
+        Assert.Null(player.armour[3]);
+        Scene.Do(KeyTo('.'));
+        Assert.Equal(2, gm.playerEnergyPoints);
+
+        Scene.Do("i");
+        Scene.Do("return");
+        Assert.Same(gm.allArmour[5], player.armour[3]);
+        Assert.Null(player.inventory[0]);
+        List<Item> inventory = player.inventory;
+        Assert.Same(inventory, gm.UIObject.swapItem(inventory, player.weapon, player.armour, out Weapon weapon, out List<Armour> armour));
+        Assert.Same(inventory, gm.UIObject.swapItemHot(inventory, player.miscItems, out List<MiscItem> misc, 0));
+    }
+
+    [Fact]
     public void APotionGoesOnAHotbarSlotAndIsDrunkFromIt()
     {
         Start();

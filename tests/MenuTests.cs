@@ -9,6 +9,13 @@ public class MenuTests
     {
         Scene.Load(1, false);
         Assert.True(Shown("MainMenu"));
+        //a second manager, as a scene load brings while this one is kept, goes without building a board
+        GameManager kept = gm;
+        Object.Instantiate(gm.gameObject, new Vector3(0, 0), Quaternion.identity);
+        Engine.Frame();
+        Assert.Same(kept, gm);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Player"));
+        Assert.NotNull(gm.escapeMenuImage);
         Scene.Do("Instructions");
         Assert.True(Shown("InstructionsScreen"));
         Assert.False(Shown("MainMenu"));

@@ -143,7 +143,7 @@ namespace UnityEngine
             return c;
         }
 
-        //an active copy in the scene, each component copied field by field and pointed at the copy
+        //an active copy in the scene, each component copied field by field, pointed at the copy and woken anew
         internal GameObject Clone(Vector3 position)
         {
             GameObject copy = new GameObject(name + "(Clone)") { tag = tag, layer = layer };
@@ -173,6 +173,7 @@ namespace UnityEngine
                 }
                 if (k is MonoBehaviour b)
                 {
+                    b.awoken = b.started = false;
                     Engine.behaviours.Add(b);
                 }
             }

@@ -562,7 +562,7 @@ public class Player : MonoBehaviour
 
         for(int i=0; i<armour.Count; i++)
         {
-            chance += armour[i].defend(ev);
+            chance += armour[i] == null ? 0 : armour[i].defend(ev);
         }
 
         //if less than chance, return true

@@ -358,7 +358,7 @@ public class UI : MonoBehaviour
         int x = (int)(selected.x - 6.5f);
         int y = (int)(7 - selected.y);
         int index = (scroll) * 5 + x + y * inventRows;
-        if (index < invent.Count)
+        if (index < invent.Count && invent[index] != null)
         {
             item = invent[index];
         }
@@ -413,7 +413,7 @@ public class UI : MonoBehaviour
         int x = (int)(selected.x - 6.5f);
         int y = (int)(7 - selected.y);
         int index = (scroll) * 5 + x + y * inventRows;
-        if (index < invent.Count) { item = invent[index]; }
+        if (index < invent.Count && invent[index] != null) { item = invent[index]; }
         else { return invent; }
         if (item.itemType == "Misc") //swap misc
         {
