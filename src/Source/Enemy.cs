@@ -72,7 +72,7 @@ public abstract class Enemy : MonoBehaviour
         {
             for (int i = 0; i < list.Count; i++)
             {
-                if (list[i].pos == pos && list[i].pos == pos)
+                if (list[i].pos == pos)
                 {
                     return true;
                 }
@@ -129,9 +129,7 @@ public abstract class Enemy : MonoBehaviour
                 }
             }
         }
-        bool test = CheckIfPathExists(cur, ex, grid, out map);
-        
-        return test;
+        return CheckIfPathExists(cur, ex, grid, out map);
     }
 
     bool CheckIfPathExists(Vector2 cur, Vector2 ex, int[,] map, out int[,] grid)

@@ -132,11 +132,7 @@ public class Player : MonoBehaviour
         if(GameManager.instance.boardScript.enemies.Count <= 0 && !lootSpawned)
         {
             lootSpawned = true;
-            Vector2 lootSprLoc;
-
-            lootSprLoc = GameManager.instance.boardScript.playerStartLoc;
-
-            lootObject = Instantiate(lootSprite, lootSprLoc, Quaternion.identity);
+            lootObject = Instantiate(lootSprite, GameManager.instance.boardScript.playerStartLoc, Quaternion.identity);
 
             //if it's the boss room, unblock the exit
             if(GameManager.instance.boardScript.bossRoomActive)

@@ -137,11 +137,11 @@ public class UI : MonoBehaviour
         cols = 15;
         for (int i = 0; i < 3; i++)
         {
-            GameObject instance = Instantiate(healthSprite, new Vector2(i + 2, rows - 1), Quaternion.identity) as GameObject;
+            GameObject instance = Instantiate(healthSprite, new Vector2(i + 2, rows - 1), Quaternion.identity);
             instance.transform.SetParent(UIHolder);
             instance.SetActive(false);
             healthBar.Add(instance);
-            instance = Instantiate(emptySprite, new Vector2(i + 2, rows - 1), Quaternion.identity) as GameObject;
+            instance = Instantiate(emptySprite, new Vector2(i + 2, rows - 1), Quaternion.identity);
             instance.transform.SetParent(UIHolder);
             instance.SetActive(false);
             emptyHealthBar.Add(instance);
@@ -154,11 +154,11 @@ public class UI : MonoBehaviour
         cols = 15;
         for (int i = 0; i < 3; i++)
         {
-            GameObject instance = Instantiate(energySprite, new Vector2(cols - 5 + i, rows - 1), Quaternion.identity) as GameObject;
+            GameObject instance = Instantiate(energySprite, new Vector2(cols - 5 + i, rows - 1), Quaternion.identity);
             instance.transform.SetParent(UIHolder);
             instance.SetActive(false);
             energyBar.Add(instance);
-            instance = Instantiate(emptySprite, new Vector2(cols - 5 + i, rows - 1), Quaternion.identity) as GameObject;
+            instance = Instantiate(emptySprite, new Vector2(cols - 5 + i, rows - 1), Quaternion.identity);
             instance.transform.SetParent(UIHolder);
             instance.SetActive(false);
             emptyEnergyBar.Add(instance);
@@ -170,17 +170,17 @@ public class UI : MonoBehaviour
         GameObject instance;
         for (int i = 0; i < 4; i++)
         {
-            instance = Instantiate(blueHotbarSprite, new Vector2(1.5f + i, 0), Quaternion.identity) as GameObject;
+            instance = Instantiate(blueHotbarSprite, new Vector2(1.5f + i, 0), Quaternion.identity);
             instance.transform.SetParent(UIHolder);
             hotbarBar.Add(instance);
         }
         for (int i = 0; i < 3; i++)
         {
-            instance = Instantiate(greenHotbarSprite, new Vector2(cols - 4 + i, 0), Quaternion.identity) as GameObject;
+            instance = Instantiate(greenHotbarSprite, new Vector2(cols - 4 + i, 0), Quaternion.identity);
             instance.transform.SetParent(UIHolder);
             hotbarBar.Add(instance);
         }
-        instance = Instantiate(redHotbarSprite, new Vector2(cols - 6, 0), Quaternion.identity) as GameObject;
+        instance = Instantiate(redHotbarSprite, new Vector2(cols - 6, 0), Quaternion.identity);
         instance.transform.SetParent(UIHolder);
         hotbarBar.Add(instance);
     }
@@ -196,32 +196,32 @@ public class UI : MonoBehaviour
         {
             for (int j = 0; j < inventCols; j++)
             {
-                instance = Instantiate(hotbarSprite, new Vector2(i + 6.5f, j + 3), Quaternion.identity) as GameObject;
+                instance = Instantiate(hotbarSprite, new Vector2(i + 6.5f, j + 3), Quaternion.identity);
                 instance.transform.SetParent(UIHolder);
                 instance.SetActive(false);
                 inventoryGrid.Add(instance);
                 inventoryItems.Add(null);
             }
         }
-        descBoxObject = Instantiate(descBox, new Vector2(7, 1.65f), Quaternion.identity) as GameObject;
+        descBoxObject = Instantiate(descBox, new Vector2(7, 1.65f), Quaternion.identity);
         descBoxObject.transform.SetParent(UIHolder);
         descBoxObject.SetActive(false);
         for (int i = 0; i < 4; i++)
         {
-            instance = Instantiate(blueHotbarSprite, new Vector2(3.5f, i + 3 + i * 0.333f), Quaternion.identity) as GameObject;
+            instance = Instantiate(blueHotbarSprite, new Vector2(3.5f, i + 3 + i * 0.333f), Quaternion.identity);
             instance.transform.SetParent(UIHolder);
             instance.SetActive(false);
             inventoryEquiped.Add(instance);
             inventoryEquippedItems.Add(null);
         }
-        instance = Instantiate(redHotbarSprite, new Vector2(5, 7), Quaternion.identity) as GameObject;
+        instance = Instantiate(redHotbarSprite, new Vector2(5, 7), Quaternion.identity);
         instance.transform.SetParent(UIHolder);
         instance.SetActive(false);
         inventoryEquiped.Add(instance);
         inventoryEquippedItems.Add(null);
         for (int i = 0; i < 3; i++)
         {
-            instance = Instantiate(greenHotbarSprite, new Vector2(5, i + 3), Quaternion.identity) as GameObject;
+            instance = Instantiate(greenHotbarSprite, new Vector2(5, i + 3), Quaternion.identity);
             instance.transform.SetParent(UIHolder);
             instance.SetActive(false);
             inventoryEquiped.Add(instance);
@@ -303,7 +303,7 @@ public class UI : MonoBehaviour
                 GameObject instance;
                 if (invent.Count - 1 >= index && invent[index] != null)
                 {
-                    instance = Instantiate(invent[index].itemSprite, new Vector2(j + 6.5f, 7 - i), Quaternion.identity) as GameObject;
+                    instance = Instantiate(invent[index].itemSprite, new Vector2(j + 6.5f, 7 - i), Quaternion.identity);
                     instance.transform.SetParent(UIHolder);
                     inventoryItems[index - (scroll * 5)] = instance;
                 }
@@ -557,10 +557,10 @@ public class UI : MonoBehaviour
             hotbarPos = new Vector2(cols - 9 + slot, 0);
             invPos = new Vector2(5, 10 - slot);
         }
-        GameObject instance = Instantiate(wepSprite, hotbarPos, Quaternion.identity) as GameObject;
+        GameObject instance = Instantiate(wepSprite, hotbarPos, Quaternion.identity);
         instance.transform.SetParent(UIHolder);
         hotbarIcons[slot] = instance;
-        instance = Instantiate(wepSprite, invPos, Quaternion.identity) as GameObject;
+        instance = Instantiate(wepSprite, invPos, Quaternion.identity);
         instance.transform.SetParent(UIHolder);
         if (isInventoryActive)
         {

@@ -35,34 +35,33 @@ public class Weapon : Item
         origin = GameObject.FindGameObjectWithTag("Player").transform.position;
 
         //if attackSquare recieved, modify the attack with direction faced into attackmods
-        List<Vector2> temp = attackSquare;
         List<Vector2> attackMods = new List<Vector2> ();
         List<Enemy> enemiesDmgd = new List<Enemy>();
-        for(int i = 0; i < temp.Count;i++)
+        for(int i = 0; i < attackSquare.Count;i++)
         {
             if(xDir == 0 && yDir == 1)
             {
                 
-                attackMods.Add(new Vector2(-1*temp[i].y,temp[i].x));
+                attackMods.Add(new Vector2(-1*attackSquare[i].y,attackSquare[i].x));
             }
             else if(xDir == 0 && yDir == -1)
             {
                 
-                attackMods.Add(new Vector2(temp[i].y,-1*temp[i].x));
+                attackMods.Add(new Vector2(attackSquare[i].y,-1*attackSquare[i].x));
             }
             else if(xDir == -1 && yDir == 0)
             {
                 
-                attackMods.Add(new Vector2(-1*temp[i].x,-1*temp[i].y));
+                attackMods.Add(new Vector2(-1*attackSquare[i].x,-1*attackSquare[i].y));
             }
             else if(xDir == 1 && yDir == 0)
             {   
-                attackMods.Add(new Vector2(temp[i].x,temp[i].y));
+                attackMods.Add(new Vector2(attackSquare[i].x,attackSquare[i].y));
             }
             //if a particle was specified, instantiate and destroy in the spot of modified attack
             if(particle!=null)
             {
-                GameObject instance = Instantiate(particle, origin+attackMods[i], Quaternion.identity) as GameObject;
+                GameObject instance = Instantiate(particle, origin+attackMods[i], Quaternion.identity);
                 Destroy(instance,particleTime);
                 if(xDir == 0 && yDir == 1)
                 {
