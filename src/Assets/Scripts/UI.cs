@@ -317,25 +317,25 @@ public class UI : MonoBehaviour
 
     public void equippedRender()
     {
-        List<Armour> list = GameManager.instance.playerObject.armour;
-        List<MiscItem> lis = GameManager.instance.playerObject.miscItems;
-        Weapon wep = GameManager.instance.playerObject.weapon;
-        for (int i = 0; i < list.Count; i++)
+        List<Armour> armour = GameManager.instance.playerObject.armour;
+        List<MiscItem> miscItems = GameManager.instance.playerObject.miscItems;
+        Weapon weapon = GameManager.instance.playerObject.weapon;
+        for (int i = 0; i < armour.Count; i++)
         {
-            if (list[i] != null)
+            if (armour[i] != null)
             {
-                changeEquippedIcon(list[i].itemSprite, i);
+                changeEquippedIcon(armour[i].itemSprite, i);
             }
         }
-        if (wep != null)
+        if (weapon != null)
         {
-            changeEquippedIcon(wep.itemSprite, 4);
+            changeEquippedIcon(weapon.itemSprite, 4);
         }
-        for (int i = 0; i < lis.Count; i++)
+        for (int i = 0; i < miscItems.Count; i++)
         {
-            if (lis[i] != null)
+            if (miscItems[i] != null)
             {
-                changeEquippedIcon(lis[i].itemSprite, i + 5);
+                changeEquippedIcon(miscItems[i].itemSprite, i + 5);
             }
         }
 
@@ -445,14 +445,14 @@ public class UI : MonoBehaviour
         setText(invent);
         return invent;
     }
-    public List<T> ironList<T>(List<T> lis)
+    public List<T> ironList<T>(List<T> list)
     {
         List<T> newList = new List<T> { };
-        for (int i = 0; i < lis.Count; i++)
+        for (int i = 0; i < list.Count; i++)
         {
-            if (lis[i] != null)
+            if (list[i] != null)
             {
-                newList.Add(lis[i]);
+                newList.Add(list[i]);
             }
         }
         return newList;
@@ -530,7 +530,7 @@ public class UI : MonoBehaviour
         }
     }
 
-    public void changeEquippedIcon(GameObject wepSprite, int slot)
+    public void changeEquippedIcon(GameObject itemSprite, int slot)
     {
         if (hotbarIcons[slot] != null)
         {
@@ -557,10 +557,10 @@ public class UI : MonoBehaviour
             hotbarPos = new Vector2(cols - 9 + slot, 0);
             invPos = new Vector2(5, 10 - slot);
         }
-        GameObject instance = Instantiate(wepSprite, hotbarPos, Quaternion.identity);
+        GameObject instance = Instantiate(itemSprite, hotbarPos, Quaternion.identity);
         instance.transform.SetParent(UIHolder);
         hotbarIcons[slot] = instance;
-        instance = Instantiate(wepSprite, invPos, Quaternion.identity);
+        instance = Instantiate(itemSprite, invPos, Quaternion.identity);
         instance.transform.SetParent(UIHolder);
         if (isInventoryActive)
         {
