@@ -173,7 +173,10 @@ public class BoardManager : MonoBehaviour
         } while (exitLoc == entranceLoc);
         
         //Create and reference parent object
-        boardHolder = new GameObject("Board").transform;
+        if (boardHolder == null)
+        {
+            boardHolder = new GameObject("Board").transform;
+        }
 
         for(int x = 0; x < columns; x++)
         {

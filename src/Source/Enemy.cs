@@ -224,6 +224,7 @@ public abstract class Enemy : MonoBehaviour
                             {
                                 openList[j].g = successors[i].g;
                                 openList[j].parent = successors[i].parent;
+                                openList[j].setF();
                             }
                         }
                     }
